@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class DebugController : MonoBehaviour
+{
+	/// <summary>
+	/// The static flag outlives scene loads, so only the first DebugController survives.
+	/// </summary>
+	static bool createdDC = false;
+	public static DebugController instance;
+	void Awake()
+	{
+		if(!createdDC)
+		{
+			DontDestroyOnLoad(this.gameObject);
+			createdDC = true;
+		}
+		else
+		{
+			Destroy(this.gameObject);	
+		}
+		instance = this;
+	}
+	
+	public void Log(string message)
+	{
+	}
+
+}
