@@ -201,7 +201,7 @@ public class GameController : MonoBehaviour {
 		JMFUtils.gm.canMove = true;
 		isFurryMode = false;
 		GetComponent<WinningConditions>().ActivateDesactivateFuryMode();
-		HUDControllerGame.instance.InitLettersBoga();
+		HUDControllerGame.instance.InitLettersJalmeno();
 		listLetterCollected.Clear();
 		ReinitBoga();
 		panelGame.SetActive(true);

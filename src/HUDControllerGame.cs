@@ -176,6 +176,7 @@ public class HUDControllerGame : MonoBehaviour {
 		AnimationStart();
 		ButtonMenuPrincipal.collider.enabled = false;
 		mc = GameObject.FindGameObjectWithTag("MissionsController").GetComponent<MissionsController>();
+		isLimeJalmeno = mc.isLimeJalmeno;
 		MissionPanelScript.InitMissionPanel();
 
 		PlayerName.text = userMan.Player.Name;

@@ -155,6 +155,7 @@ public class RemplirFormulaire : MonoBehaviour {
 	}
 
 	public void SaveFirstName (string character) {
+		FirstName = character;
 	}
 
 

@@ -1,0 +1,16 @@
+//errors shown in the error popup
+public enum TypePopupError {
+	FBConnect,
+	GetUser,
+	SendUserProfile,
+	CompletedLevelInfo,
+	SendUserLevelInfo,
+	SendBonusCodeError,
+	SendBonusCodeNotAllowed,
+	SendBonusCodeMalformed,
+	ConsumeLifeError,
+	ConsumeLifeNoMoreLife,
+	Leaderboard,
+	LifeInvite,
+	LifeInviteReceived
+}

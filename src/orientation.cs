@@ -1,0 +1,6 @@
+//direction of a match
+public enum orientation {
+	vertical,
+	horizental,
+	both	//either direction
+}
