@@ -141,7 +141,7 @@ public static class Host {
 		foreach (GameObject root in Engine.Roots) {
 			Show(root.transform, 0, screen);
 		}
-		return screen.ToString();
+		return screen.Append('\n').ToString();
 	}
 
 	static void Show (Transform t, int depth, StringBuilder screen) {
@@ -153,6 +153,11 @@ public static class Host {
 		UILabel label = go.GetComponent<UILabel>();
 		if (label != null && label.text.Length > 0) {
 			screen.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
+			if (label.color.a < 1f) {
+				screen.Append(" {grisé}");
+			} else if (label.color.b < 0.5f && label.color.r > 0.5f) {
+				screen.Append(" {jaune}");
+			}
 		}
 		UISprite sprite = go.GetComponent<UISprite>();
 		if (sprite != null && sprite.spriteName.Length > 0) {

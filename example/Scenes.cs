@@ -140,7 +140,7 @@ public static class Scenes {
 	static GameObject[] Popup (GameObject parent, string name) {
 		GameObject popup = Child(parent, name);
 		RemplirPopupError filler = Add<RemplirPopupError>(popup);
-		Add<ButtonOKPopupError>(Button(popup, "ButtonOK"));
+		filler.ButtonOK = Add<ButtonOKPopupError>(Button(popup, "ButtonOK"));
 		Wire(filler);
 		return new GameObject[] { popup };
 	}
@@ -253,6 +253,7 @@ public static class Scenes {
 		menu.ButtonFacebookConnect = Button(menu.FBLogin[0], "ButtonFacebookConnect");
 		Add<ButtonFBConnect>(menu.ButtonFacebookConnect);
 		Label(menu.ButtonFacebookConnect, "Label", "Connexion avec Facebook");
+		menu.FBLogin[0].SetActive(false);
 		menu.PopupUpdateObject = Child(hud, "PopupUpdate");
 		Label(menu.PopupUpdateObject, "LabelUpdate", "Une nouvelle version du jeu est disponible, veuillez la mettre à jour.");
 		menu.LogoBogaLogin = Child(hud, "LogoBogaLogin");
@@ -426,6 +427,11 @@ public static class Scenes {
 		hud.spriteCanette = Child(root, "spriteCanette");
 		Add<UISprite>(hud.spriteCanette).spriteName = "canette_" + theme;
 		Wire(hud);
+		// What the scene holds hidden until the game shows it.
+		GameObject[] hidden = { hud.PopupHelp[0], hud.PopupError[0], hud.PopupInfo[0], hud.PanelPopupBackToMenu[0], hud.PanelNoMoreMoves, hud.AnimationWaterfall[0], hud.AnimationWaterfall[1], hud.spriteCanetteFuryMode, hud.BrisDeGlace };
+		foreach (GameObject go in hidden) {
+			go.SetActive(false);
+		}
 
 		foreach (GameObject go in roots) {
 			go.SetActive(true);

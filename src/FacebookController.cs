@@ -17,6 +17,7 @@ public class FacebookController : MonoBehaviour {
 	public List<FacebookFriendsInfo> friendsInfoList = new List<FacebookFriendsInfo>();
 
 	private UserManager userMan;
+	private List<string> listIdFriends = new List<string>();		//les amis Facebook (friendsInfoList garde aussi les autres joueurs du classement)
 
 	void Awake() {
 		if(!createdFC){
@@ -69,7 +70,7 @@ public class FacebookController : MonoBehaviour {
 	private void FriendsCallback(FBResult result){
 		if(result.Error == null){
 			JSONNode data = JSON.Parse(result.Text)["data"];
-			List<string> listIdFriends = new List<string>();
+			listIdFriends.Clear();
 			for(int i = 0; i < data.Count; i++){
 				FacebookFriendsInfo fi = new FacebookFriendsInfo(data[i]);
 				// Entries already there keep their downloaded textures.
@@ -102,9 +103,9 @@ public class FacebookController : MonoBehaviour {
 	//Demande de vie aux amis pas encore sollicités
 	public void SendLifeRequest(){
 		List<string> listTo = new List<string>();
-		foreach(FacebookFriendsInfo fi in friendsInfoList){
-			if(!GetUserManager().listUserRequested.Contains(fi.id)){
-				listTo.Add(fi.id);
+		foreach(string idFriend in listIdFriends){
+			if(!GetUserManager().listUserRequested.Contains(idFriend)){
+				listTo.Add(idFriend);
 			}
 		}
 		if(listTo.Count > 0){
