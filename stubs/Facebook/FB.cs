@@ -21,7 +21,7 @@ public static class FB {
 	private static List<string> likes = new List<string>();			//page ids "me" likes
 	private static List<string> scores = new List<string>();			//scores posted to me/scores
 	private static int requestCount;
-	private static int feedCount;
+	private static List<string> posts = new List<string>();			//captions shared with Feed
 
 	public static bool IsLoggedIn { get; private set; }
 
@@ -37,6 +37,13 @@ public static class FB {
 	}
 
 	/// <summary>
+	/// Host only: the captions of the posts that Feed shared, oldest first.
+	/// </summary>
+	public static IList<string> Posts {
+		get { return posts.AsReadOnly(); }
+	}
+
+	/// <summary>
 	/// Host only: logs out and forgets the graph, which is read again (from FB_GRAPH) when next needed.
 	/// </summary>
 	public static void Reset() {
@@ -46,7 +53,7 @@ public static class FB {
 		likes.Clear();
 		scores.Clear();
 		requestCount = 0;
-		feedCount = 0;
+		posts.Clear();
 		IsLoggedIn = false;
 		UserId = "";
 		AccessToken = "";
@@ -120,8 +127,8 @@ public static class FB {
 			Answer(callback, null, "Not logged in");
 			return;
 		}
-		feedCount++;
-		Answer(callback, "{\"id\":" + Str(me.id + "_" + feedCount) + "}", null);
+		posts.Add(linkCaption);
+		Answer(callback, "{\"id\":" + Str(me.id + "_" + posts.Count) + "}", null);
 	}
 
 	public static void AppRequest(string message, string[] to, string title, Facebook.FacebookDelegate callback) {
