@@ -27,7 +27,7 @@ public class SoundManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		tictacAudioSource = GetComponentInChildren<AudioSource>();
+		tictacAudioSource = transform.GetChild(0).audio;
 		SourceMusic = GameObject.FindGameObjectWithTag("AudioSourceMusic").audio;
 		initSound();
 	}
@@ -62,7 +62,7 @@ public class SoundManager : MonoBehaviour {
 			// Music is scaled from 0.155, so slider 1 gives 0.155 and slider 0.5 gives 0.0775.
 			SourceMusic.volume = initialVolumeMusic * Value;
 			if (tictacAudioSource == null){
-				tictacAudioSource = GetComponentInChildren<AudioSource>();
+				tictacAudioSource = transform.GetChild(0).audio;
 			}
 			if(volumeSound <= 0.15){
 				tictacAudioSource.volume = volumeSound;
