@@ -593,7 +593,14 @@ public class ConnectionController : MonoBehaviour
 
         if (www.error == null)
         {
-            HudControllerScene.instance.ActivePopupHelp();	
+            if (HUDControllerGame.instance != null)
+            {
+                HUDControllerGame.instance.ActivePopupHelp();
+            }
+            else
+            {
+                HudControllerScene.instance.ActivePopupHelp();	
+            }
         }
         else
         {

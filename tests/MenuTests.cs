@@ -88,6 +88,20 @@ public class MenuTests {
 	}
 
 	[Fact]
+	public void InTheGameARejectedRequestLeavesThePopupRefreshed () {
+		using (Play play = new Play()) {
+			play.SignIn();
+			play.StartMission();
+			play.Do("click ButtonMessage", "wait 0.1", "click ButtonRejeter0", "wait 0.1");
+			Assert.Contains("PopupHelp", play.Screen);
+			Assert.DoesNotContain("BandHelp0", play.Screen);
+			play.Do("click ButtonMessage");
+			Assert.Contains("LabelNbrMessage \"0\"", play.Screen);
+			Assert.Contains("ButtonPause\n", play.Screen);
+		}
+	}
+
+	[Fact]
 	public void LifeRequestsAreListedAnsweredAndAsked () {
 		using (Play play = new Play()) {
 			play.SignIn();
