@@ -179,21 +179,9 @@ public static class FB {
 	}
 
 	private static string Str(string s) {
-		StringBuilder sb = new StringBuilder("\"");
-		foreach (char c in s ?? "") {
-			switch (c) {
-				case '"': sb.Append("\\\""); break;
-				case '\\': sb.Append("\\\\"); break;
-				case '\n': sb.Append("\\n"); break;
-				case '\r': sb.Append("\\r"); break;
-				case '\t': sb.Append("\\t"); break;
-				default:
-					if (c < ' ') sb.Append("\\u").Append(((int)c).ToString("x4"));
-					else sb.Append(c);
-					break;
-			}
-		}
-		return sb.Append('"').ToString();
+		StringBuilder sb = new StringBuilder();
+		SimpleJSON.JSONNode.WriteString(sb, s ?? "");
+		return sb.ToString();
 	}
 
 	private static Person ReadPerson(JSONNode node) {

@@ -140,7 +140,7 @@ namespace SimpleJSON {
 			}
 		}
 
-		private static void WriteString(StringBuilder sb, string s) {
+		internal static void WriteString(StringBuilder sb, string s) {
 			sb.Append('"');
 			foreach (char c in s) {
 				switch (c) {
