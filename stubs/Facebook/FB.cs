@@ -43,22 +43,6 @@ public static class FB {
 		get { return posts.AsReadOnly(); }
 	}
 
-	/// <summary>
-	/// Host only: logs out and forgets the graph, which is read again (from FB_GRAPH) when next needed.
-	/// </summary>
-	public static void Reset() {
-		loaded = false;
-		me = null;
-		friends.Clear();
-		likes.Clear();
-		scores.Clear();
-		requestCount = 0;
-		posts.Clear();
-		IsLoggedIn = false;
-		UserId = "";
-		AccessToken = "";
-	}
-
 	public static void Init(Facebook.InitDelegate onInitComplete) {
 		Load();
 		UnityEngine.Engine.NextFrame(() => {
