@@ -34,6 +34,15 @@ public static class Scenes {
 		return Child(parent.gameObject, name);
 	}
 
+	/// <summary>
+	/// A controller that lives through the scenes: a root of its class's name and tag.
+	/// </summary>
+	static void Persistent<T> (List<GameObject> roots) where T : Component {
+		GameObject go = Root(typeof(T).Name, typeof(T).Name);
+		go.AddComponent<T>();
+		roots.Add(go);
+	}
+
 	static T Add<T> (GameObject go) where T : Component {
 		return go.AddComponent<T>();
 	}
@@ -46,10 +55,6 @@ public static class Scenes {
 		go.AddComponent<BoxCollider>();
 		go.AddComponent<UISprite>();
 		return go;
-	}
-
-	static GameObject Button (Component parent, string name) {
-		return Button(parent.gameObject, name);
 	}
 
 	/// <summary>
@@ -124,9 +129,6 @@ public static class Scenes {
 		return component;
 	}
 
-	static void Tag (GameObject go, string tag) {
-		go.tag = tag;
-	}
 	#endregion
 
 	#region Shared popups
@@ -208,29 +210,17 @@ public static class Scenes {
 	/// </summary>
 	static void BuildMenu () {
 		List<GameObject> roots = new List<GameObject>();
-		GameObject go = Root("AllGameController", "AllGameController");
-		Add<AllGameController>(go);
-		roots.Add(go);
-		go = Root("UserManager", "UserManager");
-		Add<UserManager>(go);
-		roots.Add(go);
-		go = Root("ConnectionController", "ConnectionController");
-		Add<ConnectionController>(go);
-		roots.Add(go);
-		go = Root("MissionsController", "MissionsController");
-		Add<MissionsController>(go);
-		roots.Add(go);
-		go = Root("FacebookController", "FacebookController");
-		Add<FacebookController>(go);
-		roots.Add(go);
-		go = Root("DebugController", "DebugController");
-		Add<DebugController>(go);
-		roots.Add(go);
+		Persistent<AllGameController>(roots);
+		Persistent<UserManager>(roots);
+		Persistent<ConnectionController>(roots);
+		Persistent<MissionsController>(roots);
+		Persistent<FacebookController>(roots);
+		Persistent<DebugController>(roots);
 		GameObject music = Root("AudioSourceMusic", "AudioSourceMusic");
 		Add<AudioSource>(music).volume = 0.155f;
 		Wire(Add<KeepOnLoad>(music));
 		GameObject fx = Child(music, "AudioSourceFX");
-		Tag(fx, "AudioSourceFX");
+		fx.tag = "AudioSourceFX";
 		Add<AudioSource>(fx);
 		AudioPlayer player = Add<AudioPlayer>(fx);
 		player.LetterSounds = new AudioClip[4];
