@@ -352,10 +352,10 @@ public class AllGameController : MonoBehaviour
 				currentTime = TimeStart + TimeUp - Time.realtimeSinceStartup;
 				currentTimeLifeLabel = formatTimer(Mathf.CeilToInt(currentTime));
 			}else{
-				// Below 4 lives another full wait is started; at 4 the gained life fills the count
-				// and the timer stops.
+				// Below 4 lives another full wait is started from the end of the last one, so time
+				// spent away still counts; at 4 the gained life fills the count and the timer stops.
 				if(nbrLifeActuel < 4){
-					TimeStart = Time.realtimeSinceStartup;
+					TimeStart = TimeStart + TimeUp;
 					TimeUp = defaultTimeUP;
 					
 					currentTime = TimeStart + TimeUp - Time.realtimeSinceStartup;

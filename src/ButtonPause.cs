@@ -14,8 +14,9 @@ public class ButtonPause : MonoBehaviour {
 	
 	private void OnClick(){
 		if(isPauseButton){
-			// isPause is local to this button, so a resume button does not reset the toggle's
-			// state.
+			// The resume button or another popup may have closed the pause popup, so the popup's
+			// state is read before the toggle.
+			isPause = HUDControllerGame.instance.PopupPause[0].activeSelf;
 			if(isPause){
 				isPause = false;
 				HUDControllerGame.instance.DesactivePopupPause();

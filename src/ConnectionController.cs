@@ -279,7 +279,7 @@ public class ConnectionController : MonoBehaviour
             else
             {
                 DebugController.instance.Log("WaitForRequestSendCompletedLevelInfo " + responseJson["status"].Value.ToString().Trim(trimChar));
-                
+                AllGameController.instance.FireEventError(TypePopupError.SendUserLevelInfo,null);
             }
         }
         else
@@ -706,6 +706,10 @@ public class ConnectionController : MonoBehaviour
 			SimpleJSON.JSONNode responseJson = SimpleJSON.JSON.Parse(decryptResponse);
 			AllGameController.instance.FireEventLikePage(responseJson["status"].ToString().Trim(trimChar) == "SUCCESS");
 		}
+		else
+		{
+			AllGameController.instance.FireEventLikePage(false);
+		}
 	}
 
 
@@ -763,9 +767,9 @@ public class ConnectionController : MonoBehaviour
         MemoryStream from = new MemoryStream(bytes);
         CryptoStream reader = new CryptoStream(from, decryptor, CryptoStreamMode.Read);
 
-        reader.Read(decryptedBytes, 0, decryptedBytes.Length);
+        int length = reader.Read(decryptedBytes, 0, decryptedBytes.Length);
 
-        return System.Text.Encoding.UTF8.GetString(decryptedBytes);
+        return System.Text.Encoding.UTF8.GetString(decryptedBytes, 0, length);
     }
     #endregion
 }

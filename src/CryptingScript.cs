@@ -64,9 +64,9 @@ public class CryptingScript : MonoBehaviour
         MemoryStream from = new MemoryStream(bytes);
         CryptoStream reader = new CryptoStream(from, decryptor, CryptoStreamMode.Read);
 
-        reader.Read(decryptedBytes, 0, decryptedBytes.Length);
+        int length = reader.Read(decryptedBytes, 0, decryptedBytes.Length);
 
-        return System.Text.Encoding.UTF8.GetString(decryptedBytes);
+        return System.Text.Encoding.UTF8.GetString(decryptedBytes, 0, length);
     }
 
 

@@ -13,12 +13,12 @@ public class DebugController : MonoBehaviour
 		{
 			DontDestroyOnLoad(this.gameObject);
 			createdDC = true;
+			instance = this;
 		}
 		else
 		{
 			Destroy(this.gameObject);	
 		}
-		instance = this;
 	}
 	
 	public void Log(string message)

@@ -183,8 +183,8 @@ public class GameController : MonoBehaviour {
 		{
 			yield return new WaitForSeconds(0.4f);
 			// Checked a second time after the 0.4 s pause, since the board may have started moving
-			// again meanwhile.
-			if (JMFRelay.boardisMoving || !JMFUtils.gm.canFuryMode || JMFUtils.gm.DestroyInMarquedTime || JMFUtils.gm.nbrScoreShown > 0 || JMFUtils.gm.CheckIfThereAreStillMoves())
+			// again meanwhile; while the game is paused it is checked again until it resumes.
+			if (pause || JMFRelay.boardisMoving || !JMFUtils.gm.canFuryMode || JMFUtils.gm.DestroyInMarquedTime || JMFUtils.gm.nbrScoreShown > 0 || JMFUtils.gm.CheckIfThereAreStillMoves())
 				StartCoroutine(waitBeforeDesactiveModeFury(0.5f));
 			else
 				DesactivateFuryMode();
@@ -193,8 +193,8 @@ public class GameController : MonoBehaviour {
 	
 	public void DesactivateFuryMode()
 	{
-		// While paused or after game over, frenzy is not ended here and the retry chain stops, so
-		// isFurryMode stays true.
+		// After game over frenzy is not ended here and the retry chain stops, so isFurryMode stays
+		// true; while paused the retry chain waits for the resume before calling this.
 		if (isGameOver || pause)
 			return ;
 		HUDControllerGame.instance.DesactiveFuryModeMessage();
@@ -253,8 +253,7 @@ public class GameController : MonoBehaviour {
 		case BonusType.timer30:
 			if (!isGameOver)
 			{
-				// Adds 30 seconds, while timer60 below sets the bonus time to 60 instead of
-				// adding.
+				// Adds 30 seconds, as timer60 below adds 60.
 				GetComponent<WinningConditions>().TimeBonus += 30;
 	
 				if (UsedBonus.Exists(o => o.nameBonus == bonusToActivate.nameBonus))
@@ -277,7 +276,7 @@ public class GameController : MonoBehaviour {
 		case BonusType.timer60:
 		if (!isGameOver)
 			{	
-			GetComponent<WinningConditions>().TimeBonus = 60;
+			GetComponent<WinningConditions>().TimeBonus += 60;
 			
 				if (UsedBonus.Exists(o => o.nameBonus == bonusToActivate.nameBonus))
 				{

@@ -527,9 +527,8 @@ public class HUDControllerGame : MonoBehaviour {
 		// there.
 		iTween.MoveTo(DescriptionPanel,iTween.Hash("x",830, "islocal", true,"time",1f, "easetype", iTween.EaseType.easeInBack, "oncomplete","EndMissionTween", "oncompletetarget", gameObject));
 		
-		// If either utility reference exists both are used, so a null in only one of them throws
-		// here.
-		if(JMFUtils.gm != null || JMFUtils.wc != null){
+		// Both utility references are used, so the game starts here only once both exist.
+		if(JMFUtils.gm != null && JMFUtils.wc != null){
 			JMFUtils.gm.ForceClearMode();
 			JMFUtils.wc.StartGame();
 		}else{
@@ -538,12 +537,12 @@ public class HUDControllerGame : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Polls every 0.1 seconds until the game manager exists, then clears and starts the game; it
-	/// never stops on its own if that reference stays null.
+	/// Polls every 0.1 seconds until the game manager and the winning conditions exist, then clears
+	/// and starts the game; it never stops on its own if a reference stays null.
 	/// </summary>
 	private IEnumerator waitBeforForceClearMode(){
 		yield return new WaitForSeconds(0.1f);
-		if(JMFUtils.gm != null){
+		if(JMFUtils.gm != null && JMFUtils.wc != null){
 			JMFUtils.gm.ForceClearMode();
 			JMFUtils.wc.StartGame();
 		}else{

@@ -114,8 +114,8 @@ public class HudControllerScene : MonoBehaviour {
 				// Cleared here so the next start of this scene does not skip loading again.
 				AllGameController.instance.NoConnexion = false;
 				DesactivePopupCode();
-				// Hidden whether or not it was open, and that hide also flips its help button back
-				// via ChangeButton.
+				// Hidden whether or not it was open; that hide flips its help button back via
+				// ChangeButton only if it was.
 				DesactivePopupHelp();
 				DesactivePyramideScreen();
 				DesactivePopupInfo();
@@ -150,13 +150,13 @@ public class HudControllerScene : MonoBehaviour {
 					ActivatePopupError(TypePopupError.ConsumeLifeNoMoreLife);
 				}
 			}
+
+			InitButton();
 		}else{
 			// Without the update flag the menu stays on the loading screen with the update popup
 			// on top, and the Facebook connect button is hidden.
 			PopupUpdate();
 		}
-
-		InitButton();
 	}
 
 	public void InitButton(){
@@ -413,7 +413,10 @@ public class HudControllerScene : MonoBehaviour {
 	}
 
 	public void DesactivePopupHelp(){
-		buttonMessage.ChangeButton();
+		// The message button is flipped back only when the popup was open.
+		if (PopupHelp[0].activeSelf){
+			buttonMessage.ChangeButton();
+		}
 		for ( int i=0;i<PopupHelp.Length;i++){
 			PopupHelp[i].SetActive(false);
 		}

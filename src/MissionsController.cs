@@ -1026,7 +1026,7 @@ public class MissionsController : MonoBehaviour {
 			nbrMove =30+4*objective;
 			// The first count is drawn from 0..objective/2 and the second from 0..what remains,
 			// and the third takes the rest. If the first or second count is 0, a goal of the
-			// remainder is added in its place with the other direction.
+			// remainder, when there is one, is added in its place with the other direction.
 			firstObj= Random.Range (0, objective/2+1);
 			secondObj= Random.Range (0, objective-firstObj+1);
 			
@@ -1040,7 +1040,7 @@ public class MissionsController : MonoBehaviour {
 				_lc.nbr = firstObj;
 			
 				missions.Add (new LevelConfig (_lc));
-			}else{
+			}else if(thirdObj>0){
 				LevelConfig _lc = new LevelConfig ();
 
 				_lc.type = fromIntToTypeMatch (Random.Range (0, 5), CurrentLevel.isLimeJalmeno);

@@ -20,6 +20,7 @@ public class RemplirLeaderBoardBand : MonoBehaviour {
     public Texture2D defaultPic;
 
     private UserManager userMan;
+    private string idUserBand;
 
     public void RemplirBand(string nameUser, string idUser, int score, bool isUser, int rank) {
 
@@ -50,6 +51,7 @@ public class RemplirLeaderBoardBand : MonoBehaviour {
     }
 
     void PictureSet(string IDUser) {
+        idUserBand = IDUser;
         
 		if(FacebookController.instance.friendsInfoList.Exists(delegate (FacebookFriendsInfo o) { return o.id == IDUser; })){
 			
@@ -92,6 +94,10 @@ public class RemplirLeaderBoardBand : MonoBehaviour {
             if (response.Text != null) {
 
                 JSONNode descr = JSON.Parse(response.Text);
+                // A late answer for the row's previous user leaves the row as it is.
+                if (descr["id"].Value != idUserBand) {
+                    return;
+                }
 
                 string faceURLSplit = String.Empty;
                 faceURLSplit = descr["picture"]["data"]["url"].Value.ToString().Trim(charsToTrim);

@@ -182,7 +182,7 @@ public class MenuTests {
 	public void RJ256HelpersGiveTheTextBackWithTheProtocolsCipher () {
 		string text = "{\"user_id\":\"1000000000000001\",\"code\":\"é\"}";
 		string crypted = CryptingScript.EncryptRJ256(text);
-		Assert.Equal(text, CryptingScript.DecryptRJ256(crypted).TrimEnd('\0'));
+		Assert.Equal(text, CryptingScript.DecryptRJ256(crypted));
 		Assert.Equal(crypted, ConnectionController.Encrypt(text));
 	}
 }

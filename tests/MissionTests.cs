@@ -14,7 +14,12 @@ public class MissionTests {
 			Assert.Contains("LabelMission \"Mission 1\"", screen);
 			Assert.Contains("spriteCanette (canette_cidre)", screen);
 			Assert.Equal(4, play.Users.Player.Life.nbrLife);
-			play.Do("click ButtonCommencer", "wait 1");
+			// Start waits until both the board and the winning conditions are there.
+			WinningConditions wc = JMFUtils.wc;
+			JMFUtils.wc = null;
+			play.Do("click ButtonCommencer");
+			JMFUtils.wc = wc;
+			play.Do("wait 1");
 			LevelConfig goal = play.Missions.missions[0];
 			Assert.Contains("Count \"" + goal.nbr + "X\"", play.Screen);
 			Assert.DoesNotContain("DescriptionPanel", play.Screen);
@@ -167,6 +172,11 @@ public class MissionTests {
 			Assert.False(play.Game.isFurryMode);
 			Assert.Contains("panelGame\n", play.Screen);
 			Assert.DoesNotContain("Lettre1", play.Screen);
+			// A fury mode whose end comes during a pause ends when the game resumes.
+			play.Do("match blue vertical", "match blue vertical", "match blue vertical", "match blue vertical", "collect", "wait 6");
+			Assert.True(play.Game.isFurryMode);
+			play.Do("click ButtonPause", "wait 11", "click ButtonReprendre", "wait 1");
+			Assert.False(play.Game.isFurryMode);
 		}
 	}
 
@@ -186,6 +196,8 @@ public class MissionTests {
 			Assert.DoesNotContain("PopupPause", play.Screen);
 			Assert.True(wc.TimeLeft() < left);
 			Assert.Equal(string.Empty, play.Do("match blue vertical"));
+			play.Do("click ButtonPause");
+			Assert.Contains("PopupPause", play.Screen);
 		}
 	}
 }

@@ -36,6 +36,12 @@ public class RulesTests {
 					}
 				}
 			}
+			// Tier 7 adds no empty goal, even when the second count takes the whole objective.
+			for (int round = 0; round < 10000; round++) {
+				mc.CurrentLevel = new LevelUser();
+				mc.DifficultyMissions(50);
+				Assert.All(mc.CurrentLevel.Missions, o => Assert.True(o.nbr > 0));
+			}
 		}
 	}
 
