@@ -12,7 +12,7 @@ using UnityEngine;
 public class ConnectionController : MonoBehaviour
 {
     private const string rjKey = "REPLACE_WITH_32_CHAR_KEY_0000000";
-    private const string rjIVIV = "REPLACE_WITH_32_CHAR_IV_00000000";
+    private const string rjIV = "REPLACE_WITH_32_CHAR_IV_00000000";
 
 
     public static ConnectionController instance;
@@ -42,10 +42,10 @@ public class ConnectionController : MonoBehaviour
 
     void Awake()
     {
-        if (!createdGC)
+        if (!createdCC)
 		{
 			DontDestroyOnLoad(gameObject);
-            createdGC = true;
+            createdCC = true;
             instance = this;
             canRequestLeaderboard = true;
 		} else {
@@ -74,13 +74,13 @@ public class ConnectionController : MonoBehaviour
         userMan = GameObject.FindGameObjectWithTag("UserManager").GetComponent<UserManager>();
     }
 
-    private static bool createdGC = false;
+    private static bool createdCC = false;
 
-    public void RequestGetUser(string idUser, string oath)
+    public void RequestGetUser(string idUser, string accessToken)
     {
         Hashtable headers = new Hashtable();
         headers.Add("Unity-Client", 1);
-        headers.Add("Token", oath);
+        headers.Add("Token", accessToken);
         string jsonData = string.Empty;
 
         StringBuilder sb = new StringBuilder();
@@ -96,10 +96,10 @@ public class ConnectionController : MonoBehaviour
         writer.Write(versionNumber);
         writer.WriteObjectEnd();
         jsonData = sb.ToString();
-        var dataToCrypt = Encrypt(jsonData);
-        DebugController.instance.Log("dataToCrypt  :::: "+ jsonData +" \n data "+ dataToCrypt+" decrypted data "+ Decrypt(dataToCrypt));
+        var dataCrypted = Encrypt(jsonData);
+        DebugController.instance.Log("dataToCrypt  :::: "+ jsonData +" \n data "+ dataCrypted+" decrypted data "+ Decrypt(dataCrypted));
 
-        WWW www = new WWW(BaseURI + CUUser, System.Text.Encoding.UTF8.GetBytes(dataToCrypt), headers);
+        WWW www = new WWW(BaseURI + CUUser, System.Text.Encoding.UTF8.GetBytes(dataCrypted), headers);
         StartCoroutine(WaitForRequestGetUser(www));
     }
 
@@ -145,11 +145,11 @@ public class ConnectionController : MonoBehaviour
     }
 
 
-    public void RequestSendUserProfile(User userProfil,string oath)
+    public void RequestSendUserProfile(User userProfil,string accessToken)
     {
         Hashtable headers = new Hashtable();
         headers.Add("Unity-Client", 1);
-        headers.Add("Token", oath);
+        headers.Add("Token", accessToken);
         string jsonData = string.Empty;
 
         jsonData = userProfil.toJSON();
@@ -194,11 +194,11 @@ public class ConnectionController : MonoBehaviour
         }
     }
 
-    public void RequestSendCompletedLevelInfo(string idUser,Level levelCompleted,List<Bonus>BonusesUsed, string oath)
+    public void RequestSendCompletedLevelInfo(string idUser,Level levelCompleted,List<Bonus>BonusesUsed, string accessToken)
     {
         Hashtable headers = new Hashtable();
         headers.Add("Unity-Client", 1);
-        headers.Add("Token", oath);
+        headers.Add("Token", accessToken);
         string jsonData = string.Empty;
 
         isCheater = levelCompleted.cheat;
@@ -250,10 +250,10 @@ public class ConnectionController : MonoBehaviour
 
         jsonData = sb.ToString();
         DebugController.instance.Log("RequestSendCompletedLevelInfo :: data to crypt "+ jsonData);
-        var dataToCrypt = Encrypt(jsonData);
-        DebugController.instance.Log("RequestSendCompletedLevelInfo :: data crypted" + dataToCrypt+ "decrypted :: " + Decrypt(dataToCrypt));
+        var dataCrypted = Encrypt(jsonData);
+        DebugController.instance.Log("RequestSendCompletedLevelInfo :: data crypted" + dataCrypted+ "decrypted :: " + Decrypt(dataCrypted));
 
-        WWW www = new WWW(BaseURI + CULevelInfo, System.Text.Encoding.UTF8.GetBytes(dataToCrypt), headers);
+        WWW www = new WWW(BaseURI + CULevelInfo, System.Text.Encoding.UTF8.GetBytes(dataCrypted), headers);
         StartCoroutine(WaitForRequestSendCompletedLevelInfo(www));
     }
     
@@ -289,11 +289,11 @@ public class ConnectionController : MonoBehaviour
         }
     }
 
-    public void RequestSendBonusCode(string idUser,string code, string oath)
+    public void RequestSendBonusCode(string idUser,string code, string accessToken)
     {
         Hashtable headers = new Hashtable();
         headers.Add("Unity-Client", 1);
-        headers.Add("Token", oath);
+        headers.Add("Token", accessToken);
         string jsonData = string.Empty;
 
         StringBuilder sb = new StringBuilder();
@@ -340,11 +340,11 @@ public class ConnectionController : MonoBehaviour
         }
     }
 
-    public void RequestConsumeLife(string idUser, string oath)
+    public void RequestConsumeLife(string idUser, string accessToken)
     {
         Hashtable headers = new Hashtable();
         headers.Add("Unity-Client", 1);
-        headers.Add("Token", oath);
+        headers.Add("Token", accessToken);
         string jsonData = string.Empty;
 
         StringBuilder sb = new StringBuilder();
@@ -419,7 +419,7 @@ public class ConnectionController : MonoBehaviour
         canRequestLeaderboard = true;
     }
 
-    public void RequestLeaderboard(string idUser, string oath, List<string> ListFriends)
+    public void RequestLeaderboard(string idUser, string accessToken, List<string> ListFriends)
     {
         if (canRequestLeaderboard)
         {
@@ -427,7 +427,7 @@ public class ConnectionController : MonoBehaviour
             StartCoroutine(ControlRequestleaderBoard());
             Hashtable headers = new Hashtable();
             headers.Add("Unity-Client", 1);
-            headers.Add("Token", oath);
+            headers.Add("Token", accessToken);
             string jsonData = string.Empty;
 
             StringBuilder sb = new StringBuilder();
@@ -483,12 +483,12 @@ public class ConnectionController : MonoBehaviour
         }
     }
 
-    public void RequestLifeInvite(string idUser, string oath, List<requests> requestList)
+    public void RequestLifeInvite(string idUser, string accessToken, List<requests> requestList)
     {
         Hashtable headers = new Hashtable();
 
         headers.Add("Unity-Client", 1);
-        headers.Add("Token", oath);
+        headers.Add("Token", accessToken);
         
         string jsonData = string.Empty;
 
@@ -538,7 +538,7 @@ public class ConnectionController : MonoBehaviour
     }
 
 
-    public void RequestLifeInviteReceived(string idUser, string oath,requests requestReceived, bool accept)
+    public void RequestLifeInviteReceived(string idUser, string accessToken,requests requestReceived, bool accept)
     {
 
         
@@ -559,7 +559,7 @@ public class ConnectionController : MonoBehaviour
         Hashtable headers = new Hashtable();
 
         headers.Add("Unity-Client", 1);
-        headers.Add("Token", oath);
+        headers.Add("Token", accessToken);
         string jsonData = string.Empty;
 
         StringBuilder sb = new StringBuilder();
@@ -624,12 +624,12 @@ public class ConnectionController : MonoBehaviour
         
     }
 
-    public void RequestAddBonus(string idUser, string oath,string bonusWin)
+    public void RequestAddBonus(string idUser, string accessToken,string bonusWin)
     {
         Hashtable headers = new Hashtable();
 
         headers.Add("Unity-Client", 1);
-        headers.Add("Token", oath);
+        headers.Add("Token", accessToken);
         string jsonData = string.Empty;
 
         StringBuilder sb = new StringBuilder();
@@ -668,12 +668,12 @@ public class ConnectionController : MonoBehaviour
         }
     }
 
-	public void RequestLikePage(string idUser,string oath)
+	public void RequestLikePage(string idUser,string accessToken)
 	{
 		Hashtable headers = new Hashtable();
 		
 		headers.Add("Unity-Client", 1);
-		headers.Add("Token", oath);
+		headers.Add("Token", accessToken);
 		string jsonData = string.Empty;
 		
 		StringBuilder sb = new StringBuilder();
@@ -683,13 +683,13 @@ public class ConnectionController : MonoBehaviour
 		writer.Write(idUser);
 		writer.WriteObjectEnd();
 		jsonData = sb.ToString();
-		var dataToCrypt = Encrypt(jsonData);
-		DebugController.instance.Log("dataToCrypt  :::: "+ jsonData +" \n data "+ dataToCrypt+" decrypted data "+ Decrypt(dataToCrypt));
+		var dataCrypted = Encrypt(jsonData);
+		DebugController.instance.Log("dataToCrypt  :::: "+ jsonData +" \n data "+ dataCrypted+" decrypted data "+ Decrypt(dataCrypted));
 		
 		 
 		
 		 
-		WWW www = new WWW(BaseURI + CULikePage, System.Text.Encoding.UTF8.GetBytes(dataToCrypt), headers);
+		WWW www = new WWW(BaseURI + CULikePage, System.Text.Encoding.UTF8.GetBytes(dataCrypted), headers);
 		StartCoroutine(WaitForRequestLikePage(www));
 	} 
 
@@ -717,7 +717,6 @@ public class ConnectionController : MonoBehaviour
 
     static public string Encrypt(string texteaChiffrer)
     {
-        string TexteAChiffrer = texteaChiffrer;
         RijndaelManaged cipher = new RijndaelManaged
         {
             // adjust key and IV sizes to be 32 bytes / 256 bits
@@ -728,26 +727,25 @@ public class ConnectionController : MonoBehaviour
         };
 
         var k = System.Text.Encoding.UTF8.GetBytes(rjKey);
-        var v = System.Text.Encoding.UTF8.GetBytes(rjIVIV);
+        var v = System.Text.Encoding.UTF8.GetBytes(rjIV);
 
         ICryptoTransform encryptor = cipher.CreateEncryptor(k, v);
         MemoryStream to = new MemoryStream();
         CryptoStream writer = new CryptoStream(to, encryptor, CryptoStreamMode.Write);
 
         //string Text rassembler par octet :
-        byte[] encryptedBytes = System.Text.Encoding.UTF8.GetBytes(TexteAChiffrer);
-        writer.Write(encryptedBytes, 0, encryptedBytes.Length);
+        byte[] plainBytes = System.Text.Encoding.UTF8.GetBytes(texteaChiffrer);
+        writer.Write(plainBytes, 0, plainBytes.Length);
         writer.FlushFinalBlock();
-        byte[] aa = to.ToArray();
+        byte[] encryptedBytes = to.ToArray();
 
-        return System.Convert.ToBase64String(aa);
+        return System.Convert.ToBase64String(encryptedBytes);
 
     }
 
     //Fonciton qui décrypte un text sur la base de RIJNDAEL 256 :
     static public string Decrypt(string prm_text_to_decrypt)
     {
-        string TextToDecrypt = prm_text_to_decrypt;
         RijndaelManaged cipher = new RijndaelManaged
         {
             Padding = PaddingMode.PKCS7,
@@ -757,12 +755,12 @@ public class ConnectionController : MonoBehaviour
         };
 
         var k = System.Text.Encoding.UTF8.GetBytes(rjKey);
-        var v = System.Text.Encoding.UTF8.GetBytes(rjIVIV);
+        var v = System.Text.Encoding.UTF8.GetBytes(rjIV);
 
         ICryptoTransform decryptor = cipher.CreateDecryptor(k, v);
 
         // Decodage base64:
-        byte[] bytes = System.Convert.FromBase64String(TextToDecrypt);
+        byte[] bytes = System.Convert.FromBase64String(prm_text_to_decrypt);
         byte[] decryptedBytes = new byte[bytes.Length];
         MemoryStream from = new MemoryStream(bytes);
         CryptoStream reader = new CryptoStream(from, decryptor, CryptoStreamMode.Read);

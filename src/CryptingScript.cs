@@ -10,11 +10,10 @@ using UnityEngine;
 public class CryptingScript : MonoBehaviour
 {
     private const string rjKey = "REPLACE_WITH_32_CHAR_KEY_0000000";
-    private const string rjIVIV = "REPLACE_WITH_32_CHAR_IV_00000000";
+    private const string rjIV = "REPLACE_WITH_32_CHAR_IV_00000000";
 
     static public string EncryptRJ256(string texteaChiffrer)
     {
-        string TexteAChiffrer = texteaChiffrer;
         RijndaelManaged cipher = new RijndaelManaged
         {
             // adjust key and IV sizes to be 32 bytes / 256 bits
@@ -25,26 +24,25 @@ public class CryptingScript : MonoBehaviour
         };
 
         var k = System.Text.Encoding.UTF8.GetBytes(rjKey);
-        var v = System.Text.Encoding.UTF8.GetBytes(rjIVIV);
+        var v = System.Text.Encoding.UTF8.GetBytes(rjIV);
 
         ICryptoTransform encryptor = cipher.CreateEncryptor(k, v);
         MemoryStream to = new MemoryStream();
         CryptoStream writer = new CryptoStream(to, encryptor, CryptoStreamMode.Write);
 
         //string Text rassembler par octet :
-        byte[] encryptedBytes = System.Text.Encoding.UTF8.GetBytes(TexteAChiffrer);
-        writer.Write(encryptedBytes, 0, encryptedBytes.Length);
+        byte[] plainBytes = System.Text.Encoding.UTF8.GetBytes(texteaChiffrer);
+        writer.Write(plainBytes, 0, plainBytes.Length);
         writer.FlushFinalBlock();
-        byte[] aa = to.ToArray();
+        byte[] encryptedBytes = to.ToArray();
 
-        return System.Convert.ToBase64String(aa);
+        return System.Convert.ToBase64String(encryptedBytes);
 
     }
 
     //Fonciton qui décrypte un text sur la base de RIJNDAEL 256 :
     static public string DecryptRJ256(string prm_text_to_decrypt)
     {
-        string TextToDecrypt = prm_text_to_decrypt;
         RijndaelManaged cipher = new RijndaelManaged
         {
             Padding = PaddingMode.PKCS7,
@@ -54,12 +52,12 @@ public class CryptingScript : MonoBehaviour
         };
 
         var k = System.Text.Encoding.UTF8.GetBytes(rjKey);
-        var v = System.Text.Encoding.UTF8.GetBytes(rjIVIV);
+        var v = System.Text.Encoding.UTF8.GetBytes(rjIV);
 
         ICryptoTransform decryptor = cipher.CreateDecryptor(k, v);
 
         // Decodage base64:
-        byte[] bytes = System.Convert.FromBase64String(TextToDecrypt);
+        byte[] bytes = System.Convert.FromBase64String(prm_text_to_decrypt);
         byte[] decryptedBytes = new byte[bytes.Length];
         MemoryStream from = new MemoryStream(bytes);
         CryptoStream reader = new CryptoStream(from, decryptor, CryptoStreamMode.Read);
