@@ -24,7 +24,7 @@ public class AffichePopupGameOver : MonoBehaviour {
 				ContainerWin.SetActive(true);
 				ContainerCheat.SetActive(false);
 				MessageWinScore.text = "Vous avez terminé la mission avec succés et vous avez gagné "+ score +" points!" ;
-				MessageWinScoreGeneral.text = "Votre score général est maintenant de "+ scoreGeneral +"";
+				MessageWinScoreGeneral.text = "Votre score général est maintenant de "+ scoreGeneral;
 
 				if (isLimeJalmeno) {
 					SpritePopup.spriteName = "bg_popup_sa77it_lime";
@@ -36,7 +36,7 @@ public class AffichePopupGameOver : MonoBehaviour {
 				ContainerLose.SetActive(true);
 				ContainerWin.SetActive(false);
 				ContainerCheat.SetActive(false);
-				MessageLose.text = "Vous n'avez pas réussi à terminer la mission "+ idLevel +" à temps.\nVotre score général est maintenant de "+ scoreGeneral +"" ;
+				MessageLose.text = "Vous n'avez pas réussi à terminer la mission "+ idLevel +" à temps.\nVotre score général est maintenant de "+ scoreGeneral;
 				// The continue button shows only if a continueButton bonus exists with quantity
 				// above zero.
 				if(gc.Player.Bonuses.Exists(o=>o.fromStringToBonusType()==BonusType.continueButton)){

@@ -309,7 +309,7 @@ public class AllGameController : MonoBehaviour
 			if(second < 10){
 				text = text + "0" + second;
 			}else{
-				text = text + (string.Empty + second);
+				text = text + second;
 			}
 		}
 		

@@ -18,7 +18,7 @@ public class Bonus {
 	//constructor with json result of the server: {"key_value": "X1", "qty": 2}
 	public Bonus(JSONNode jsonResponse) {
 		char[] charsToTrim = {'"'};
-		this.nameBonus = jsonResponse["key_value"].Value.ToString().Trim(charsToTrim);
+		this.nameBonus = jsonResponse["key_value"].Value.Trim(charsToTrim);
 		this.qte = jsonResponse["qty"].AsInt;
 	}
 

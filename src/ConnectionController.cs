@@ -173,7 +173,7 @@ public class ConnectionController : MonoBehaviour
             decryptResponse = Decrypt(www.text);
             DebugController.instance.Log("WaitForRequestGetUser decrypted :: " + decryptResponse);
             SimpleJSON.JSONNode responseJson = SimpleJSON.JSON.Parse(decryptResponse);
-            if (responseJson["status"].Value.ToString().Trim(trimChar) == "SUCCESS")
+            if (responseJson["status"].Value.Trim(trimChar) == "SUCCESS")
             {
                 if (userMan == null)
                 {
@@ -183,7 +183,7 @@ public class ConnectionController : MonoBehaviour
             }
             else
             {
-                DebugController.instance.Log("Fail WaitForRequestSendUserProfile " + responseJson["message"].Value.ToString());
+                DebugController.instance.Log("Fail WaitForRequestSendUserProfile " + responseJson["message"].Value);
                 AllGameController.instance.FireEventError(TypePopupError.SendUserProfile,null);
             }
         }
@@ -268,7 +268,7 @@ public class ConnectionController : MonoBehaviour
             decryptResponse = Decrypt(www.text);
             DebugController.instance.Log("WaitForRequestSendCompletedLevelInfo decrypted :: " + decryptResponse);
             SimpleJSON.JSONNode responseJson = SimpleJSON.JSON.Parse(decryptResponse);
-            if (responseJson["status"].Value.ToString().Trim(trimChar) == "SUCCESS")
+            if (responseJson["status"].Value.Trim(trimChar) == "SUCCESS")
             {
                 if (userMan == null)
                 {
@@ -278,7 +278,7 @@ public class ConnectionController : MonoBehaviour
             }
             else
             {
-                DebugController.instance.Log("WaitForRequestSendCompletedLevelInfo " + responseJson["status"].Value.ToString().Trim(trimChar));
+                DebugController.instance.Log("WaitForRequestSendCompletedLevelInfo " + responseJson["status"].Value.Trim(trimChar));
                 AllGameController.instance.FireEventError(TypePopupError.SendUserLevelInfo,null);
             }
         }
@@ -384,10 +384,10 @@ public class ConnectionController : MonoBehaviour
             decryptResponse = Decrypt(www.text);
             DebugController.instance.Log("WaitForRequestConsumeLife decrypted :: " + decryptResponse);
             SimpleJSON.JSONNode responseJson = SimpleJSON.JSON.Parse(decryptResponse);
-            if (responseJson["status"].Value.ToString().Trim(trimChar) == "FAIL")
+            if (responseJson["status"].Value.Trim(trimChar) == "FAIL")
             {
                  AllGameController.instance.FireEventError(TypePopupError.ConsumeLifeError,null);
-                DebugController.instance.Log("WaitForRequestConsumeLife fail status : " + responseJson["status"].Value.ToString().Trim(trimChar));
+                DebugController.instance.Log("WaitForRequestConsumeLife fail status : " + responseJson["status"].Value.Trim(trimChar));
             }
             else
             {

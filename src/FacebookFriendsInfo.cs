@@ -24,9 +24,9 @@ public class FacebookFriendsInfo
 		char[] charsToTrim = {'"'};
 		// Surrounding double quotes are trimmed from each field; a missing key gives an empty
 		// string rather than an exception.
-		this.id=jsonResponse["id"].Value.ToString().Trim(charsToTrim);
-		this.nameFriend=jsonResponse["name"].Value.ToString().Trim(charsToTrim);
-		this.pictureURL=jsonResponse["picture"]["data"]["url"].Value.ToString().Trim(charsToTrim);
+		this.id=jsonResponse["id"].Value.Trim(charsToTrim);
+		this.nameFriend=jsonResponse["name"].Value.Trim(charsToTrim);
+		this.pictureURL=jsonResponse["picture"]["data"]["url"].Value.Trim(charsToTrim);
 		this.texturePic=null;
 	}
 

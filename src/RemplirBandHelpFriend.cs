@@ -70,8 +70,8 @@ public class RemplirBandHelpFriend : MonoBehaviour {
 			if(response.Text != null) {
 				SimpleJSON.JSONNode dataUser = SimpleJSON.JSON.Parse(response.Text);
 				string pictureURL = string.Empty;
-				pictureURL = dataUser["picture"]["data"]["url"].Value.ToString().Trim(trimChar);
-				LabelMessage.text = dataUser["name"].Value.ToString().Trim(trimChar) +" vous demande de l'aider en lui envoyant une vie .";
+				pictureURL = dataUser["picture"]["data"]["url"].Value.Trim(trimChar);
+				LabelMessage.text = dataUser["name"].Value.Trim(trimChar) +" vous demande de l'aider en lui envoyant une vie .";
 				FacebookFriendsInfo fi = new FacebookFriendsInfo(dataUser);
 				// Adds the friend to the shared cache so later bands find it without an API call.
 				FacebookController.instance.friendsInfoList.Add(fi);

@@ -63,12 +63,12 @@ public class RemplirFormulaire : MonoBehaviour {
 		// The server sends the literal string "Null" for a missing CIN or phone; these become
 		// empty fields.
 		if (player.CIN != "Null") {
-			CIN = player.CIN.ToString();
+			CIN = player.CIN;
 		} else {
 			CIN = string.Empty;
 		}
 		if (player.Phone != "Null") {
-			NTel = player.Phone.ToString();
+			NTel = player.Phone;
 		} else {
 			NTel = string.Empty;
 		}

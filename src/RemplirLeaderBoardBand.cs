@@ -100,8 +100,8 @@ public class RemplirLeaderBoardBand : MonoBehaviour {
                 }
 
                 string faceURLSplit = String.Empty;
-                faceURLSplit = descr["picture"]["data"]["url"].Value.ToString().Trim(charsToTrim);
-                LabelNameUser.text = descr["name"].Value.ToString().Trim(charsToTrim);
+                faceURLSplit = descr["picture"]["data"]["url"].Value.Trim(charsToTrim);
+                LabelNameUser.text = descr["name"].Value.Trim(charsToTrim);
 
                 FacebookFriendsInfo friendInfo = new FacebookFriendsInfo(descr);
                 // The new entry is added before FillPic runs, so FillPic can find it by URL and

@@ -54,7 +54,7 @@ public class UserManager : MonoBehaviour {
 		Player.NextLevel = new LevelUser (responseJson ["config"] ["next_level"]);
 		listUserRequested.Clear ();
 		for (int i = 0; i < responseJson ["requested_friends"].Count; i++) {
-			listUserRequested.Add ((string)responseJson ["requested_friends"][i]);
+			listUserRequested.Add (responseJson ["requested_friends"][i]);
 		}
 		listRequests.Clear ();
 		for (int i = 0; i < responseJson ["friends_requests"].Count; i++) {
@@ -62,12 +62,12 @@ public class UserManager : MonoBehaviour {
 		}
 		listCode.Clear();
 		for (int i = 0; i < responseJson ["active_codes"].Count; i++) {
-			listCode.Add(responseJson ["active_codes"][i].Value.ToString().Trim(trimChar));
+			listCode.Add(responseJson ["active_codes"][i].Value.Trim(trimChar));
 		}
 		CheckLikedPage ();
 		// Each active code adds 1/48 to the multiplier, so 12 codes give 1.25; the float cast
 		// avoids integer division.
-		MultiplierUser = (float)(1+(float)listCode.Count/48);
+		MultiplierUser = 1+(float)listCode.Count/48;
 	}
 
 	public void CheckLikedPage(){
@@ -85,7 +85,7 @@ public class UserManager : MonoBehaviour {
 		AllGameController.instance.StartFakeCalcul (Player.Life);
 		listUserRequested.Clear ();
 		for (int i = 0; i < responseJson ["requested_friends"].Count; i++) {
-			listUserRequested.Add ((string)responseJson ["requested_friends"][i]);
+			listUserRequested.Add (responseJson ["requested_friends"][i]);
 		}
 		listRequests.Clear ();
 		for (int i = 0; i < responseJson ["friends_requests"].Count; i++) {
@@ -111,30 +111,30 @@ public class UserManager : MonoBehaviour {
 	}
 
 	public void ResponceBonusCode(JSONNode responseJson) {
-		if (responseJson ["status"].Value.ToString().Trim(trimChar) == "FAIL") {
-			if (responseJson ["message"].Value.ToString().Trim(trimChar) == "USED_CODE") {
+		if (responseJson ["status"].Value.Trim(trimChar) == "FAIL") {
+			if (responseJson ["message"].Value.Trim(trimChar) == "USED_CODE") {
 				AllGameController.instance.FireEventError(TypePopupError.SendBonusCodeNotAllowed, responseJson);
-			} else if (responseJson ["message"].Value.ToString().Trim(trimChar) == "MALFORMED_CODE") {
+			} else if (responseJson ["message"].Value.Trim(trimChar) == "MALFORMED_CODE") {
 				AllGameController.instance.FireEventError(TypePopupError.SendBonusCodeMalformed, responseJson);
 			}
 			else {
 				AllGameController.instance.FireEventError(TypePopupError.SendBonusCodeError, responseJson);
 			}
-		} else if (responseJson ["status"].Value.ToString().Trim(trimChar) == "SUCCESS") {
+		} else if (responseJson ["status"].Value.Trim(trimChar) == "SUCCESS") {
 			AllGameController.instance.FireEventInfo(TypePopupInfo.codeBonusAllowed, responseJson);
 			SetupInfoUserFromServer (responseJson);
 			listCode.Clear();
 			for (int i = 0; i < responseJson ["active_codes"].Count; i++) {
-				listCode.Add(responseJson ["active_codes"][i].Value.ToString().Trim(trimChar));
+				listCode.Add(responseJson ["active_codes"][i].Value.Trim(trimChar));
 			}
-			MultiplierUser = (float)(1+(float)listCode.Count/48);
+			MultiplierUser = 1+(float)listCode.Count/48;
 		}
 	}
 
 	public void responceConsumeLife(JSONNode responseJson) {
 		SetupInfoUserFromServer (responseJson);
 		// Refreshes lives and lists before branching, so both outcomes see the server state.
-		if (responseJson ["status"].Value.ToString().Trim(trimChar) == "NO_LIFE") {
+		if (responseJson ["status"].Value.Trim(trimChar) == "NO_LIFE") {
 			if(Application.loadedLevelName == "MenuScene"){
 				AllGameController.instance.Replay = false;
 				HudControllerScene.instance.AfficheMessageNoMoreLife();
@@ -146,8 +146,8 @@ public class UserManager : MonoBehaviour {
 				AllGameController.instance.popupNoMoreLife = true;
 				Application.LoadLevel("MenuScene");
 			}
-			DebugController.instance.Log("WaitForRequestConsumeLife no life status : " + responseJson["status"].Value.ToString().Trim(trimChar));
-		} else if (responseJson ["status"].Value.ToString().Trim(trimChar) == "SUCCESS") {
+			DebugController.instance.Log("WaitForRequestConsumeLife no life status : " + responseJson["status"].Value.Trim(trimChar));
+		} else if (responseJson ["status"].Value.Trim(trimChar) == "SUCCESS") {
 			if(!AllGameController.instance.Replay){
 				// Starts the next level with a random bool, true about half the time, since
 				// Range(0,2) returns 0 or 1.
