@@ -248,8 +248,7 @@ public class GameController : MonoBehaviour {
 	
 	public void ActivateBonus(Bonus bonusToActivate)
 	{
-		BonusType b = bonusToActivate.fromStringToBonusType();
-		switch (b) {
+		switch (bonusToActivate.fromStringToBonusType()) {
 		case BonusType.timer30:
 			if (!isGameOver)
 			{

@@ -734,7 +734,7 @@ public class MissionsController : MonoBehaviour {
 		CurrentLevel.moveMax=nbrMove;
 		// Adds 30% to the timer using integer division. Example: a timer of 40 gives 40+12=52, and
 		// a timer of 35 gives 35+10=45.
-		CurrentLevel.timer = timer + Mathf.CeilToInt( (timer * 30 )/ 100);;
+		CurrentLevel.timer = timer + Mathf.CeilToInt( (timer * 30 )/ 100);
 		CurrentLevel.Missions=new List<LevelConfig>(missions);
 	}
 	
@@ -1077,7 +1077,6 @@ public class MissionsController : MonoBehaviour {
 			// a second of 52-first, and a third of 70-52=18. The three always add up to objective.
 			firstObj= Random.Range (Mathf.CeilToInt(objective/4), Mathf.CeilToInt(objective/2));
 			secondObj= Mathf.CeilToInt(3*objective/4)-firstObj;
-			thirdObj =0;
 			thirdObj = objective-(secondObj+firstObj);
 			
 			if(firstObj>0){
@@ -1124,7 +1123,6 @@ public class MissionsController : MonoBehaviour {
 			nbrMove =25+3*objective;
 			firstObj= Random.Range (Mathf.CeilToInt(objective/4), Mathf.CeilToInt(objective/2));
 			secondObj= Mathf.CeilToInt(3*objective/4)-firstObj;
-			thirdObj =0;
 			thirdObj = objective-(secondObj+firstObj);
 			if(firstObj>0){
 				LevelConfig _lc = new LevelConfig ();
@@ -1172,7 +1170,6 @@ public class MissionsController : MonoBehaviour {
 			nbrMove =25+3*objective;
 			firstObj= Random.Range (Mathf.CeilToInt(objective/4), Mathf.CeilToInt(objective/2));
 			secondObj= Mathf.CeilToInt(3*objective/4)-firstObj;
-			thirdObj =0;
 			thirdObj = objective-(secondObj+firstObj);
 			if(firstObj>0){
 				LevelConfig _lc = new LevelConfig ();
@@ -1214,7 +1211,6 @@ public class MissionsController : MonoBehaviour {
 			nbrMove =25+3*objective;
 			firstObj= Random.Range (Mathf.CeilToInt(objective/4), Mathf.CeilToInt(objective/2));
 			secondObj= Mathf.CeilToInt(3*objective/4)-firstObj;
-			thirdObj =0;
 			thirdObj = objective-(secondObj+firstObj);
 			if(firstObj>0){
 				LevelConfig _lc = new LevelConfig ();
@@ -1261,7 +1257,6 @@ public class MissionsController : MonoBehaviour {
 			nbrMove =25+Mathf.FloorToInt(2.5f*objective);
 			firstObj= Random.Range (Mathf.CeilToInt(objective/4), Mathf.CeilToInt(objective/2));
 			secondObj= Mathf.CeilToInt(3*objective/4)-firstObj;
-			thirdObj =0;
 			thirdObj = objective-(secondObj+firstObj);
 			if(firstObj>0){
 				LevelConfig _lc = new LevelConfig ();
@@ -1305,7 +1300,6 @@ public class MissionsController : MonoBehaviour {
 			nbrMove =25+Mathf.FloorToInt(2.4f*objective);
 			firstObj= Random.Range (Mathf.CeilToInt(objective/4), Mathf.CeilToInt(objective/2));
 			secondObj= Mathf.CeilToInt(3*objective/4)-firstObj;
-			thirdObj =0;
 			thirdObj = objective-(secondObj+firstObj);
 			if(firstObj>0){
 				LevelConfig _lc = new LevelConfig ();
@@ -1349,7 +1343,6 @@ public class MissionsController : MonoBehaviour {
 			nbrMove =25+Mathf.FloorToInt(2.1f*objective);
 			firstObj= Random.Range (Mathf.CeilToInt(objective/4), Mathf.CeilToInt(objective/2));
 			secondObj= Mathf.CeilToInt(3*objective/4)-firstObj;
-			thirdObj =0;
 			thirdObj = objective-(secondObj+firstObj);
 			if(firstObj>0){
 				LevelConfig _lc = new LevelConfig ();

@@ -41,11 +41,9 @@ public class RemplirBandHelpFriend : MonoBehaviour {
 		if(FacebookController.instance.friendsInfoList.Exists(o=>o.id == IDUser)){
 			// Uses a cached friend when present, so a stored texture avoids another download.
 			FacebookFriendsInfo fi = new FacebookFriendsInfo( FacebookController.instance.friendsInfoList.Find(o=>o.id == IDUser));
-			string pictureURL = string.Empty;
-			pictureURL = fi.pictureURL;
 			LabelMessage.text = fi.nameFriend + " vous demande de l'aider en lui envoyant une vie .";
 			if(fi.texturePic== null){
-				StartCoroutine (FillPic (pictureURL));
+				StartCoroutine (FillPic (fi.pictureURL));
 			}else {
 				texturePic.gameObject.SetActive (true);
 				texturePic.mainTexture = fi.texturePic;

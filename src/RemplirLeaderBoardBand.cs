@@ -58,13 +58,11 @@ public class RemplirLeaderBoardBand : MonoBehaviour {
 			
 			FacebookFriendsInfo friendInfo = new FacebookFriendsInfo(FacebookController.instance.friendsInfoList.Find(delegate (FacebookFriendsInfo o) { return o.id == IDUser; }));
 			
-			string PictureURL = String.Empty;
-			PictureURL = friendInfo.pictureURL;
 			// A cached friend name replaces the name passed to RemplirBand.
 			LabelNameUser.text = friendInfo.nameFriend;
 			
 			if(friendInfo.texturePic == null){
-				StartCoroutine(FillPic(PictureURL));
+				StartCoroutine(FillPic(friendInfo.pictureURL));
 			}else{
 				texturePic.material.mainTexture = friendInfo.texturePic;
 			}

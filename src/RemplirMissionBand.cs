@@ -24,10 +24,9 @@ public class RemplirMissionBand : MonoBehaviour {
     /// Caller passes the objective's position in its level list; UpdateMission matches on this
     /// index later.
     /// </summary>
-    public void RemplirBand(LevelConfig _mission, bool isLimeJalmeno, int _indexMission){
+    public void RemplirBand(LevelConfig mission, bool isLimeJalmeno, int _indexMission){
 
 
-        LevelConfig mission = _mission;
         indexMission = _indexMission;
 
         // Shown as the count followed by "X", for example 5 gives "5X".
