@@ -273,10 +273,10 @@ public class AllGameController : MonoBehaviour
 	
 	
 	public void SaveScore(int score){
-		Dictionary<string, string> test = new Dictionary<string, string>();
-		test.Add("score", score.ToString());
+		Dictionary<string, string> formData = new Dictionary<string, string>();
+		formData.Add("score", score.ToString());
 		// Posts the total score to the Facebook scores endpoint; the callback ignores the result.
-		FB.API("/me/scores", Facebook.HttpMethod.POST, CallbackSaveScore, test);
+		FB.API("/me/scores", Facebook.HttpMethod.POST, CallbackSaveScore, formData);
 	}
 	
 	public void CallbackSaveScore(FBResult result){

@@ -61,17 +61,17 @@ public class GameController : MonoBehaviour {
 	
 	public int SpawnBonus()
 	{
-		int t = -1;
+		int bonusNum = -1;
 		if (!isFurryMode && !JMFUtils.gm.isClearMode) {
 			// Roughly a 1 in 20 chance of bonus 3; otherwise 0 or 1, since the upper bound of the
 			// int overload is exclusive.
 			if (Random.Range (0, 20) == 5)
-				t = 3;
+				bonusNum = 3;
 			else
-				t = Random.Range (0, 2);
-			listBonusSpawned.Add(t);
+				bonusNum = Random.Range (0, 2);
+			listBonusSpawned.Add(bonusNum);
 		}
-		return (t);
+		return (bonusNum);
 	}
 	
 	void Start () {

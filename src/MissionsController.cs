@@ -343,17 +343,17 @@ public class MissionsController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Earlier tier scheme with level = levelNBR/10+1, so levels 0-9 fall in tier 1 and levels
+	/// Earlier tier scheme with hardness = levelNBR/10+1, so levels 0-9 fall in tier 1 and levels
 	/// 10-19 in tier 2. It is not called from this class.
 	/// </summary>
 	public void DifficultyMissionsOldVersion(int levelNBR){
 		missions.Clear ();
-		int level=0;
-		level=levelNBR/10+1;
+		int hardness=0;
+		hardness=levelNBR/10+1;
 		int objective=0,timer=0,nbrMove=0;
 		int firstHalf=0;
 		int secondHalf=0;		
-		switch(level){
+		switch(hardness){
 		case 1:
 			objective= levelNBR+Random.Range (1, 4);
 			timer = 30+2*objective;
@@ -836,9 +836,9 @@ public class MissionsController : MonoBehaviour {
 	public void DifficultyMissions(int levelNBR){
 		missions.Clear ();
 
-		int level=0;
+		int hardness=0;
 
-		level=GetHardness(levelNBR);
+		hardness=GetHardness(levelNBR);
 
 		int objective=0,timer=0,nbrMove=0;
 		
@@ -849,7 +849,7 @@ public class MissionsController : MonoBehaviour {
 		int secondObj=0;
 		int thirdObj=0;
 
-		switch(level){
+		switch(hardness){
 		// Tier 1 (levels 1-5) has one goal of level+1..3 matches, in a random direction. Example:
 		// level 4 needs 5 to 7 matches. The timer is set to 0 here.
 		case 1 :

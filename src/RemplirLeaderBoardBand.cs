@@ -97,15 +97,15 @@ public class RemplirLeaderBoardBand : MonoBehaviour {
                     return;
                 }
 
-                string faceURLSplit = String.Empty;
-                faceURLSplit = descr["picture"]["data"]["url"].Value.Trim(charsToTrim);
+                string pictureURL = String.Empty;
+                pictureURL = descr["picture"]["data"]["url"].Value.Trim(charsToTrim);
                 LabelNameUser.text = descr["name"].Value.Trim(charsToTrim);
 
                 FacebookFriendsInfo friendInfo = new FacebookFriendsInfo(descr);
                 // The new entry is added before FillPic runs, so FillPic can find it by URL and
                 // store the texture on it.
                 FacebookController.instance.friendsInfoList.Add(friendInfo);
-                StartCoroutine(FillPic(faceURLSplit));
+                StartCoroutine(FillPic(pictureURL));
 
             } else {
                 Debug.Log("fail" + response.Error);

@@ -84,7 +84,7 @@ public class RemplirMissionPanel : MonoBehaviour {
         }
 
         //here we fill the selected panel with the mission we need
-        List<int> oldChecker = new List<int>();
+        List<int> usedIndexes = new List<int>();
         for(int i = 0; i < usedPanel.Length; i++){
             usedPanel[i].SetActive(true);
             // A horizontal band takes the next unused horizontal objective, or the next unused
@@ -97,7 +97,7 @@ public class RemplirMissionPanel : MonoBehaviour {
                     for (int j = 0; j < listMission.Count; j++) {
                         if (listMission[j].direction == orientation.horizental)
                         {
-                            if(!oldChecker.Exists(delegate (int o) { return o == j; })){
+                            if(!usedIndexes.Exists(delegate (int o) { return o == j; })){
                                 index = j;
                                 // Setting j to Count stops the search at the first unused match.
                                 j = listMission.Count;
@@ -108,7 +108,7 @@ public class RemplirMissionPanel : MonoBehaviour {
                     // If no unused objective fits, index stays -1 and the list access throws, so
                     // each layout must have no more bands of a direction than objectives of it.
                     usedPanel[i].GetComponent<RemplirMissionBand>().RemplirBand(listMission[index], isLimeJalmeno, index);
-                    oldChecker.Add(index);
+                    usedIndexes.Add(index);
                 }
                 else
                 {
@@ -117,7 +117,7 @@ public class RemplirMissionPanel : MonoBehaviour {
                     {
                         if (listMission[j].direction == orientation.vertical)
                         {
-                            if (!oldChecker.Exists(delegate (int o) { return o == j; })){
+                            if (!usedIndexes.Exists(delegate (int o) { return o == j; })){
                                 index = j;
                                 j = listMission.Count;
                             }
@@ -125,7 +125,7 @@ public class RemplirMissionPanel : MonoBehaviour {
                     }
 
                     usedPanel[i].GetComponent<RemplirMissionBand>().RemplirBand(listMission[index], isLimeJalmeno, index);
-                    oldChecker.Add(index);
+                    usedIndexes.Add(index);
                 }
             }
             else
@@ -135,7 +135,7 @@ public class RemplirMissionPanel : MonoBehaviour {
                 {
                     if (listMission[j].direction == orientation.vertical)
                     {
-                        if (!oldChecker.Exists(delegate (int o) { return o == j; })){
+                        if (!usedIndexes.Exists(delegate (int o) { return o == j; })){
                             index = j;
                             j = listMission.Count;
                         }
@@ -144,7 +144,7 @@ public class RemplirMissionPanel : MonoBehaviour {
 
 
                 usedPanel[i].GetComponent<RemplirMissionBand>().RemplirBand(listMission[index], isLimeJalmeno, index);
-                oldChecker.Add(index);
+                usedIndexes.Add(index);
             }
         }
         isInit = true;
@@ -154,11 +154,11 @@ public class RemplirMissionPanel : MonoBehaviour {
     /// Refreshes only the bands showing the objective at indexMission; does nothing until Remplir
     /// has run once.
     /// </summary>
-    public void UpdateMission(LevelConfig _listMission, bool isLimeJalmeno, int indexMission){
+    public void UpdateMission(LevelConfig _mission, bool isLimeJalmeno, int indexMission){
         if(isInit){
             for(int i = 0; i < usedPanel.Length; i++){
                 if(usedPanel[i].GetComponent<RemplirMissionBand>().indexMission == indexMission){
-                    usedPanel[i].GetComponent<RemplirMissionBand>().RemplirBand(_listMission, isLimeJalmeno, indexMission);
+                    usedPanel[i].GetComponent<RemplirMissionBand>().RemplirBand(_mission, isLimeJalmeno, indexMission);
                 }
             }
         }
