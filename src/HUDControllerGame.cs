@@ -508,7 +508,7 @@ public class HUDControllerGame : MonoBehaviour {
     private void AnimateEnd()
     {
 		EndAnimationWaterfall();
-        SpriteWater.gameObject.SetActive(false);
+        SpriteWater.SetActive(false);
         iTween.RotateBy(spriteCanette, iTween.Hash("z", 0.3f, "time", 2));
     }
 	
